@@ -1,0 +1,43 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class CountPrecentage : MonoBehaviour
+{
+    private GameObject[] diamonds;
+    private float totalDiamond;
+    public Text percentageTxt;
+
+    void Update()
+    {
+        // The flag is cleared after starting the count so the scene is searched once per request.
+        if (GameManager.Instance.countDiamonds)
+        {
+            CountDiamonds();
+            GameManager.Instance.countDiamonds = false;
+        }
+        CalculatePrecentage();
+    }
+    public void CountDiamonds()
+    {
+        StartCoroutine(CheckDiamonds());
+    }
+
+    IEnumerator CheckDiamonds()
+    {
+        // The wait gives spawned diamonds time to exist before they are counted.
+        yield return new WaitForSeconds(0.5f);
+        diamonds = GameObject.FindGameObjectsWithTag("Diamond");
+        totalDiamond = diamonds.Length;
+        Debug.Log(totalDiamond);
+    }
+
+    private void CalculatePrecentage()
+    {
+        // Until the count finishes totalDiamond is 0, so the float division gives NaN or infinity
+        // instead of an exception.
+        float a = ((float)GameManager.Instance.diamondCount / (float)totalDiamond) * 100;
+        percentageTxt.text = a.ToString() + " % ";
+    }
+}
