@@ -11,11 +11,10 @@ public class CountPrecentage : MonoBehaviour
 
     void Update()
     {
-        // The flag is cleared after starting the count so the scene is searched once per request.
+        // GameManager clears the flag after its own count, so this reads it and leaves it set.
         if (GameManager.Instance.countDiamonds)
         {
             CountDiamonds();
-            GameManager.Instance.countDiamonds = false;
         }
         CalculatePrecentage();
     }

@@ -33,10 +33,8 @@ public class FunrunPlayer : MonoBehaviour
                 audioSource[0].Play();
             }
             
-            // Saves the count before incrementing, so the stored value trails the live count by
-            // one.
-            PlayerPrefs.SetInt("Coins", LevelManager.Instance.coin);
             LevelManager.Instance.coin++;
+            PlayerPrefs.SetInt("Coins", LevelManager.Instance.coin);
             Destroy(collision.gameObject);
         }
     }
