@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         internal bool destroyed;
 
         internal virtual bool Dead => destroyed;
@@ -141,6 +141,8 @@ namespace UnityEngine
         internal bool enabledFlag = true;
 
         internal override bool Dead => destroyed || owner is null || owner.destroyed;
+
+        public override string name { get => owner.name; set => owner.name = value; }
 
         public GameObject gameObject => owner;
         public Transform transform => owner.transform;

@@ -80,6 +80,9 @@ namespace UnityEngine
         /// <summary>The behaviours of active objects in the loaded scene, in the order they were made.</summary>
         public static IEnumerable<MonoBehaviour> ActiveBehaviours => behaviours.Where(b => Live(b) && b.gameObject.activeInHierarchy);
 
+        /// <summary>The behaviours of type T on active objects in the loaded scene.</summary>
+        public static T[] Find<T>() => ActiveBehaviours.OfType<T>().ToArray();
+
         public static IEnumerable<KeyValuePair<string, object>> Prefs => PlayerPrefs.values;
 
         public static void SetKey(KeyCode key, bool held)
