@@ -10,6 +10,8 @@ public static class FunRunScene
 {
     public static void Build()
     {
+        // First, so that its Start picks the colour before AppearanceChange and LevelPanel read it.
+        LevelManager lm = Make("LevelManager").Add<LevelManager>();
         GameObject rig = Make("FunrunPlayerManager", tag: "Player Parent");
 
         GameObject camera = Make("Main Camera", null, 0, 5, -10, "MainCamera");
@@ -41,7 +43,6 @@ public static class FunRunScene
         end.endScoreTxt = Text("endScoreTxt", endPanel.transform);
         end.endBestTxt = Text("endBestTxt", endPanel.transform);
 
-        LevelManager lm = Make("LevelManager").Add<LevelManager>();
         lm.levelPanel = levelPanel;
         lm.gamePanel = gamePanel;
         lm.endPanel = endPanel;
@@ -160,7 +161,7 @@ public static class FunRunScene
         GameObject faster = Make("SpeedChange", track.transform, 0, 0, 20);
         faster.Trigger(10, 1);
         faster.Add<SpeedChange>().speedUp = true;
-        GameObject slower = Make("SpeedChange", track.transform, 0, 0, 40);
+        GameObject slower = Make("SpeedChange", track.transform, 0, 0, 30);
         slower.Trigger(10, 1);
         slower.Add<SpeedChange>().slowDown = true;
 
@@ -171,12 +172,13 @@ public static class FunRunScene
         sign.leveltext = Make("leveltext", floor.transform).Add<TextMeshPro>();
         sign.color = Colours();
 
+        // NextTrack and SaveMaxLevel cover only the left runner's lanes, so that each counts once.
         GameObject next = Make("NextTrack", track.transform, 0, 0, 47);
-        next.Trigger(10, 1);
+        next.Trigger(4, 1, -2);
         NextTrack nextTrack = next.Add<NextTrack>();
         nextTrack.spawnPoint = Make("spawnPoint", track.transform, 0, 0, 50).transform;
         GameObject save = Make("SaveMaxLevel", track.transform, 0, 0, 48);
-        save.Trigger(10, 1);
+        save.Trigger(4, 1, -2);
         save.Add<SaveMaxLevel>().waitTime = 1;
         return nextTrack;
     }

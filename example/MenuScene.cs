@@ -10,15 +10,6 @@ public static class MenuScene
 {
     public static void Build()
     {
-        GameObject camera = Make("Main Camera", null, 0, 5, -10, "MainCamera");
-        camera.Add<Camera>();
-        CameraFollow follow = camera.Add<CameraFollow>();
-        follow.smoothSpeed = 5;
-        follow.offset = new Vector3(0, 5, -10);
-        follow.offset_2 = new Vector3(0, 8, -14);
-        camera.Add<CameraShaker>();
-        camera.Add<ChallangeAppereance>().color = Colours();
-
         Make("WholeGameManager").Add<WholeGameManager>();
         Make("TouchScript").Add<TouchScript>();
         Make("AdManager").Add<AdManager>();
@@ -102,6 +93,16 @@ public static class MenuScene
         gm.countTxt = Text("countTxt", timerPanel.transform);
         gm.percentageTxt = Text("percentageTxt", gamePanel.transform);
         gm.percentageImg = Image("percentageImg", gamePanel.transform);
+
+        // Built after GameManager, whose Start picks the colour that ChallangeAppereance's Start reads.
+        GameObject camera = Make("Main Camera", null, 0, 5, -10, "MainCamera");
+        camera.Add<Camera>();
+        CameraFollow follow = camera.Add<CameraFollow>();
+        follow.smoothSpeed = 5;
+        follow.offset = new Vector3(0, 5, -10);
+        follow.offset_2 = new Vector3(0, 8, -14);
+        camera.Add<CameraShaker>();
+        camera.Add<ChallangeAppereance>().color = Colours();
 
         GameObject rig = Make("PlayerManager");
         PlayerManager pm = rig.Add<PlayerManager>();
