@@ -29,7 +29,7 @@ public static class TutorialScene
         tut.instructions = new GameObject[7];
         for (int i = 0; i < 7; i++)
         {
-            tut.instructions[i] = Make("instructions" + i, tutPanel.transform);
+            tut.instructions[i] = Image("instructions" + i, tutPanel.transform).gameObject;
         }
         tut.boxCollider = new BoxCollider[6];
         for (int i = 0; i < 6; i++)
