@@ -15,12 +15,12 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape, RightArrow, LeftArrow, UpArrow, DownArrow
+        Escape, RightArrow, LeftArrow, UpArrow, DownArrow
     }
 
     public enum TouchPhase
     {
-        Began, Moved, Stationary, Ended, Canceled
+        Began, Ended, Canceled
     }
 
     public struct Touch
