@@ -35,6 +35,8 @@ public class FunRunTests
         }
     }
 
+    private static float[] RunnerXs => GameObject.FindGameObjectsWithTag("Player").Select(p => p.transform.position.x).OrderBy(x => x).ToArray();
+
     private static float RunnerZ => GameObject.FindGameObjectsWithTag("Player")[0].transform.position.z;
 
     [Fact]
@@ -98,9 +100,9 @@ public class FunRunTests
     {
         Begin(1);
         Play.Do("run 0.3\nswipe right\nrun 0.3");
-        Assert.Equal(new[] { -1f, 3f }, GameObject.FindGameObjectsWithTag("Player").Select(p => p.transform.position.x).OrderBy(x => x));
+        Assert.Equal(new[] { -1f, 3f }, RunnerXs);
         Play.Do("key LeftArrow\nrun 0.3");
-        Assert.Equal(new[] { -3f, 1f }, GameObject.FindGameObjectsWithTag("Player").Select(p => p.transform.position.x).OrderBy(x => x));
+        Assert.Equal(new[] { -3f, 1f }, RunnerXs);
         Play.Do("swipe down");
         float z = RunnerZ;
         Play.Do("hold 0.5");

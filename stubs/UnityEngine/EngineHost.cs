@@ -389,9 +389,9 @@ namespace UnityEngine
             }
         }
 
-        private static List<Collider> LiveColliders()
+        private static List<BoxCollider> LiveColliders()
         {
-            var found = new List<Collider>();
+            var found = new List<BoxCollider>();
             foreach (GameObject o in objects)
             {
                 if (o.InScene && o.activeInHierarchy)
@@ -412,15 +412,14 @@ namespace UnityEngine
         /// <summary>OnTriggerEnter to both sides of each pair that started to overlap, one pair at a time.</summary>
         private static void Triggers()
         {
-            List<Collider> live = LiveColliders();
+            List<BoxCollider> live = LiveColliders();
             var now = new HashSet<(Collider, Collider)>();
             var entered = new List<(Collider, Collider)>();
             for (int i = 0; i < live.Count; i++)
             {
                 for (int j = i + 1; j < live.Count; j++)
                 {
-                    var a = (BoxCollider)live[i];
-                    var b = (BoxCollider)live[j];
+                    BoxCollider a = live[i], b = live[j];
                     if (a.owner != b.owner && (a.isTrigger || b.isTrigger) && Overlap(a, b))
                     {
                         now.Add((a, b));
