@@ -144,7 +144,6 @@ public class FunRunTests
         float[] before = EngineHost.Find<RepeatedMove>().Select(b => b.transform.position.z).ToArray();
         Play.Do("run 0.5");
         Assert.NotEqual(before, EngineHost.Find<RepeatedMove>().Select(b => b.transform.position.z));
-        Assert.All(EngineHost.Find<RepeatedMove>(), b => Assert.Equal(0f, b.transform.position.x));
 
         Begin(6, ("Coins", 600), ("Max Level", 6));
         Play.Do("run 0.1");

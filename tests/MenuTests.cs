@@ -302,21 +302,22 @@ public class MenuTests
     public void RatePromptOpensTheStorePageOrGoesAway()
     {
         StartLevel(1);
-        for (int tries = 0; tries < 200 && !Gm.ratePanel.activeSelf; tries++)
+        foreach (string answer in new[] { "NotNow", "Rated" })
         {
-            Play.Do("click GameManager OnPressMenu");
+            for (int tries = 0; tries < 200 && !Gm.ratePanel.activeSelf; tries++)
+            {
+                Play.Do("click GameManager OnPressMenu");
+            }
+            Assert.True(Gm.ratePanel.activeSelf);
+            Assert.Equal(answer == "Rated", Play.Do("click GameManager " + answer).Contains("Application.OpenURL"));
+            Assert.False(Gm.ratePanel.activeSelf);
         }
-        Assert.Contains("Application.OpenURL", Play.Do("click GameManager Rated"));
         Assert.Equal(2, PlayerPrefs.GetInt("Has Rated"));
-        Assert.False(Gm.ratePanel.activeSelf);
-
-        PlayerPrefs.SetInt("Has Rated", 1);
-        for (int tries = 0; tries < 200 && !Gm.ratePanel.activeSelf; tries++)
+        for (int tries = 0; tries < 200; tries++)
         {
             Play.Do("click GameManager OnPressMenu");
+            Assert.False(Gm.ratePanel.activeSelf);
         }
-        Play.Do("click GameManager NotNow");
-        Assert.False(Gm.ratePanel.activeSelf);
     }
 
     [Theory]
