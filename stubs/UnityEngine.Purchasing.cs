@@ -13,7 +13,7 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult
     {
-        Complete, Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
@@ -48,7 +48,6 @@ namespace UnityEngine.Purchasing
     {
         public string id;
         public string storeSpecificId;
-        public ProductType type;
     }
 
     public sealed class ProductMetadata
@@ -88,7 +87,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id, type = type } });
+            products.all.Add(new Product { definition = new ProductDefinition { id = id, storeSpecificId = id } });
             return this;
         }
     }

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): the built-in components and assets that src/ uses.
 // No physics, rendering or sound: colliders are boxes tested for overlap, audio sources only keep their state.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -20,11 +19,8 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        private readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-
-        public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
-
-        public Vector2 GetTextureOffset(string propertyName) => offsets.TryGetValue(propertyName, out Vector2 offset) ? offset : Vector2.zero;
+        /// <summary>Scrolling a texture only changes what is drawn, and nothing is drawn here.</summary>
+        public void SetTextureOffset(string propertyName, Vector2 offset) { }
     }
 
     /// <summary>Gets OnBecameInvisible once it falls behind the main camera.</summary>

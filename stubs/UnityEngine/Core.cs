@@ -66,7 +66,6 @@ namespace UnityEngine
             EngineHost.objects.Add(this);
         }
 
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelfFlag;
         public bool activeInHierarchy => activeSelfFlag && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 

@@ -57,12 +57,11 @@ namespace UnityEngine
 
         public override bool Equals(object other) => other is Vector2 v && this == v;
         public override int GetHashCode() => HashCode.Combine(x, y);
-        public override string ToString() => $"({x:0.00}, {y:0.00})";
     }
 
     public struct Quaternion
     {
-        public float x, y, z, w;
+        public float w;
 
         public static Quaternion identity => new Quaternion { w = 1 };
     }
