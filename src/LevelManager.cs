@@ -346,6 +346,8 @@ public class LevelManager : MonoBehaviour
         {
             AudioListener.pause = false;
         }
+        // PressBack sets timeScale to 0, and it carries over into the loaded scene too.
+        Time.timeScale = 1;
         SceneManager.LoadScene(name);
     }
 

@@ -232,8 +232,10 @@ public class FunRunTests
 
         Play.Do("click LevelManager MenuPressed Menu\nrun 0.1");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
-        Play.Do("click GameManager ChangeScene FunRun\nrun 0.1\nclick LevelManager PressMenu Menu\nrun 0.1");
+        Play.Do("click GameManager ChangeScene FunRun\nrun 0.1\nclick LevelManager LevelSelected\nrun 0.1\nclick LevelManager StartPressed\nrun 0.1\nkey Escape");
+        Play.Do("click LevelManager PressMenu Menu\nrun 0.1");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
