@@ -1,5 +1,6 @@
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
+using System.Collections;
 using UnityEngine;
 
 public class AdManager : MonoBehaviour, IRewardedVideoAdListener
@@ -48,6 +49,24 @@ public class AdManager : MonoBehaviour, IRewardedVideoAdListener
         if (Appodeal.isLoaded(Appodeal.BANNER))
         {
             Appodeal.show(Appodeal.BANNER_BOTTOM);
+        }
+        else
+        {
+            // Start runs while the SDK is still loading the banner, so it is shown once loaded.
+            StartCoroutine(ShowBannerOnceLoaded());
+        }
+    }
+
+    IEnumerator ShowBannerOnceLoaded()
+    {
+        while (!Appodeal.isLoaded(Appodeal.BANNER))
+        {
+            yield return null;
+        }
+        // RemoveAds may have run while the banner was loading.
+        if (PlayerPrefs.GetInt("Ads_1", 1) == 1)
+        {
+            ShowBottomBanner();
         }
     }
 

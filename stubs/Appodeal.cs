@@ -1,5 +1,6 @@
 // Stand-in for the Appodeal ad service (AppodealAds.Unity): no ads are fetched. Each type passed to initialize
-// counts as loaded; show prints what it shows and plays a rewarded video through to its listener.
+// counts as loaded a moment (LoadTime) later; show prints what it shows and plays a rewarded video through to its
+// listener.
 using System;
 
 namespace AppodealAds.Unity.Common
@@ -27,17 +28,26 @@ namespace AppodealAds.Unity.Api
         public const int REWARDED_VIDEO = 8;
 
         internal static int loaded;
+        private const float LoadTime = 0.05f;
+        private static float loadedAt;
         private static IRewardedVideoAdListener rewardedListener;
 
         public static void disableLocationPermissionCheck() { }
 
         public static void setTesting(bool testing) { }
 
-        public static void initialize(string appKey, int adTypes) { loaded |= adTypes; }
+        public static void initialize(string appKey, int adTypes)
+        {
+            if (loaded == 0)
+            {
+                loadedAt = UnityEngine.Time.time + LoadTime;
+            }
+            loaded |= adTypes;
+        }
 
         public static void setRewardedVideoCallbacks(IRewardedVideoAdListener listener) { rewardedListener = listener; }
 
-        public static bool isLoaded(int adType) => (loaded & adType) != 0;
+        public static bool isLoaded(int adType) => (loaded & adType) != 0 && UnityEngine.Time.time >= loadedAt;
 
         public static bool show(int adType)
         {
