@@ -19,6 +19,8 @@ public class ColorChange : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // One timer serves both, so it advances once a frame.
+        time += 1 * Time.deltaTime;
         if (image)
         {
             ImageColor();
@@ -32,7 +34,6 @@ public class ColorChange : MonoBehaviour
     }
     void ImageColor()
     {
-        time += 1 * Time.deltaTime;
         if (time < duration)
         {
             img.color = color[0];
@@ -49,7 +50,6 @@ public class ColorChange : MonoBehaviour
 
     void TextColor()
     {
-        time += 1 * Time.deltaTime;
         if (time < duration)
         {
             txt.color = color[0];

@@ -34,9 +34,8 @@ public class CountPrecentage : MonoBehaviour
 
     private void CalculatePrecentage()
     {
-        // Until the count finishes totalDiamond is 0, so the float division gives NaN or infinity
-        // instead of an exception.
-        float a = ((float)GameManager.Instance.diamondCount / (float)totalDiamond) * 100;
+        // Until the count finishes totalDiamond is 0, and the share counts as 0.
+        float a = totalDiamond > 0 ? ((float)GameManager.Instance.diamondCount / (float)totalDiamond) * 100 : 0;
         percentageTxt.text = a.ToString() + " % ";
     }
 }

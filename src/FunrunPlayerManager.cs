@@ -92,9 +92,9 @@ public class FunrunPlayerManager : MonoBehaviour
 
     void Control()
     {
-        // GetKey holds the state while the key is down, and the sound restarts every frame it is
-        // held.
-        if (Input.GetKey(KeyCode.RightArrow) || TouchScript.Instance.SwipeRight)
+        // GetKeyDown holds only in the frame the key goes down, so the sound plays once a press,
+        // as for a swipe.
+        if (Input.GetKeyDown(KeyCode.RightArrow) || TouchScript.Instance.SwipeRight)
         {
             moveRight = true;
             moveLeft = false;
@@ -107,7 +107,7 @@ public class FunrunPlayerManager : MonoBehaviour
                 audioSource.Play();
             }
         }
-        else if (Input.GetKey(KeyCode.LeftArrow) || TouchScript.Instance.SwipeLeft)
+        else if (Input.GetKeyDown(KeyCode.LeftArrow) || TouchScript.Instance.SwipeLeft)
         {
             moveRight = false;
             moveLeft = true;
@@ -120,7 +120,7 @@ public class FunrunPlayerManager : MonoBehaviour
                 audioSource.Play();
             }
         }
-        else if (Input.GetKey(KeyCode.DownArrow) || TouchScript.Instance.SwipeDown)
+        else if (Input.GetKeyDown(KeyCode.DownArrow) || TouchScript.Instance.SwipeDown)
         {
             moveRight = false;
             moveLeft = false;
@@ -133,7 +133,7 @@ public class FunrunPlayerManager : MonoBehaviour
                 audioSource.Play();
             }
         }
-        else if (Input.GetKey(KeyCode.UpArrow) || TouchScript.Instance.SwipeUp)
+        else if (Input.GetKeyDown(KeyCode.UpArrow) || TouchScript.Instance.SwipeUp)
         {
             moveRight = false;
             moveLeft = false;

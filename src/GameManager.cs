@@ -77,6 +77,9 @@ public class GameManager : MonoBehaviour
             Destroy(gameObject);
         }
 
+        // Drawn before any Start, since ChallangeAppereance reads it in its own.
+        randomNo = Random.Range(0, 5);
+
         // The key defaults to 1, so the welcome panel shows until something stores a different
         // value under FIRSTTIMEOPENNING.
         if (PlayerPrefs.GetInt("FIRSTTIMEOPENNING", 1) == 1)
@@ -92,8 +95,6 @@ public class GameManager : MonoBehaviour
     // Start is called before the first frame update
     private void Start()
     {
-        randomNo = Random.Range(0, 5);
-
         startPanel.SetActive(true);
         endPanel.SetActive(false);
         timerPanel.SetActive(false);
@@ -139,7 +140,7 @@ public class GameManager : MonoBehaviour
         }
 
         // Runs every frame even before the first diamond count; while totalDiamond is still 0 the
-        // division gives NaN or infinity rather than throwing, because it is float division.
+        // share counts as 0.
         CalculatePrecentage();
 
         PressBack();
@@ -497,7 +498,7 @@ public class GameManager : MonoBehaviour
     {
         // Integer over float gives float division, e.g. 7 collected of 20 gives 35 after
         // truncation to int.
-        percentage = (diamondCount / totalDiamond) * 100;
+        percentage = totalDiamond > 0 ? (diamondCount / totalDiamond) * 100 : 0;
         percentage = (int)percentage;
         percentageTxt.text = percentage.ToString() + "%";
 
@@ -515,7 +516,7 @@ public class GameManager : MonoBehaviour
     private void ShowPercentage()
     {
         // fillAmount expects 0 to 1, e.g. 7 of 20 gives 0.35.
-        float percent = diamondCount / totalDiamond;
+        float percent = totalDiamond > 0 ? diamondCount / totalDiamond : 0;
 
         percentageImg.fillAmount = percent;
     }

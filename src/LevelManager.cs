@@ -89,6 +89,9 @@ public class LevelManager : MonoBehaviour
             Destroy(gameObject);
         }
 
+        // Drawn before any Start, since LevelPanel and AppearanceChange read it in theirs.
+        randomNo = Random.Range(0, 5);
+
         if (maxLevelCleared == 0)
         {
             maxLevelCleared = 1;
@@ -102,8 +105,6 @@ public class LevelManager : MonoBehaviour
     private void Start()
     {
         ///initial state of the player and level
-
-        randomNo = Random.Range(0, 5);
 
         level = 1;
         GetSaved();

@@ -115,12 +115,12 @@ public class PlayerManager : MonoBehaviour
     }
 
     /// <summary>
-    /// GetKey repeats every frame while an arrow key is held, restarting the swipe sound each
-    /// frame; swipes last a single frame.
+    /// GetKeyDown holds only in the frame an arrow key goes down, and swipes last a single frame,
+    /// so the swipe sound plays once a move.
     /// </summary>
     private void Control()
     {
-        if (Input.GetKey(KeyCode.RightArrow) || TouchScript.Instance.SwipeRight)
+        if (Input.GetKeyDown(KeyCode.RightArrow) || TouchScript.Instance.SwipeRight)
         {
             moveRight = true;
             moveLeft = false;
@@ -134,7 +134,7 @@ public class PlayerManager : MonoBehaviour
             }
             
         }
-        else if (Input.GetKey(KeyCode.LeftArrow) || TouchScript.Instance.SwipeLeft)
+        else if (Input.GetKeyDown(KeyCode.LeftArrow) || TouchScript.Instance.SwipeLeft)
         {
             moveRight = false;
             moveLeft = true;
@@ -147,7 +147,7 @@ public class PlayerManager : MonoBehaviour
                 audioSource.Play();
             }
         }
-        else if (Input.GetKey(KeyCode.DownArrow) || TouchScript.Instance.SwipeDown)
+        else if (Input.GetKeyDown(KeyCode.DownArrow) || TouchScript.Instance.SwipeDown)
         {
             moveRight = false;
             moveLeft = false;
@@ -160,7 +160,7 @@ public class PlayerManager : MonoBehaviour
                 audioSource.Play();
             }
         }
-        else if (Input.GetKey(KeyCode.UpArrow) || TouchScript.Instance.SwipeUp)
+        else if (Input.GetKeyDown(KeyCode.UpArrow) || TouchScript.Instance.SwipeUp)
         {
             moveRight = false;
             moveLeft = false;

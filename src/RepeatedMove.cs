@@ -10,6 +10,14 @@ public class RepeatedMove : MonoBehaviour
     public float maxDelayTime;
     public float moveSpeed;
     private float delayTime;
+    private float speed;
+
+    private void Start()
+    {
+        // The inspector speed, restored after each pause.
+        speed = moveSpeed;
+    }
+
     /// <summary>
     /// MoveUpDown runs first so Delay checks the dist measured this frame.
     /// </summary>
@@ -31,9 +39,9 @@ public class RepeatedMove : MonoBehaviour
         }
         else
         {
-            // The pause counts frames, not seconds: 0.1 is added per frame at the waypoint. With
-            // maxDelayTime 1 the block halts for about ten frames.
-            delayTime += 0.1f;
+            // The pause counts seconds at the waypoint: with maxDelayTime 1 the block halts for
+            // about a second.
+            delayTime += Time.deltaTime;
         }
     }
     // Move the Block
@@ -45,16 +53,15 @@ public class RepeatedMove : MonoBehaviour
     //Delay between two points
     private void Delay()
     {
-        if (delayTime >= 0.05f && delayTime <= maxDelayTime)
+        if (delayTime > 0 && delayTime <= maxDelayTime)
         {
             moveSpeed = 0;
         }
         else
         {
-            // This branch also runs whenever delayTime is 0, including the first frame, so
-            // moveSpeed becomes 5 whatever the inspector value.
+            // This branch also runs whenever delayTime is 0, including the first frame.
             delayTime = 0;
-            moveSpeed = 5;
+            moveSpeed = speed;
             if (dist <= minDist)
             {
                 if (num + 1 == wayPoint.Length)
