@@ -311,13 +311,13 @@ public class LevelManager : MonoBehaviour
     //For Android Back Button
     private void PressBack()
     {
-        // Escape is the Android back key. Audio pauses on every press, but time stops and the
-        // pause panel shows only during play.
+        // Escape is the Android back key. Audio and time stop and the pause panel shows only
+        // during play, since only the pause panel brings them back.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            AudioListener.pause = true;
             if (isPlaying)
             {
+                AudioListener.pause = true;
                 isPlaying = false;
                 Time.timeScale = 0;
                 pausePanel.SetActive(true);

@@ -229,6 +229,8 @@ public class FunRunTests
             Assert.Contains("levelPanel: shown", Play.Do("show"));
             Assert.Equal(replay == 5, printed.Contains("showing interstitial"));
         }
+        Play.Do("key Escape");
+        Assert.False(AudioListener.pause);
 
         Play.Do("click LevelManager MenuPressed Menu\nrun 0.1");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
