@@ -65,7 +65,7 @@ public class CalculateTotal : MonoBehaviour
 
             
             //Partially passed to evene out the different percenatages to get a logically flow to unlock levels
-            percentage = ((float)summedPercent / (float)maxPossibleValue) * 100;
+            percentage = (summedPercent / maxPossibleValue) * 100;
 
             
             // Truncation drops the fraction, so 49.9 shows as 49 and does not pass an unlock value

@@ -14,7 +14,7 @@ public class FRCoinManager : MonoBehaviour
     public void SpawnCoins()
     {
         // Parented to this spawner so the coin group moves and is destroyed with it.
-        go = Instantiate(coinManager, transform.position, Quaternion.identity) as GameObject;
+        go = Instantiate(coinManager, transform.position, Quaternion.identity);
         go.transform.parent = transform;
     }
 }

@@ -23,14 +23,14 @@ public class FRObstaclesSpawner : MonoBehaviour
         if (LevelManager.Instance.level <= 10)
         {
             selectedBlock = LevelManager.Instance.level - 1;
-            go = Instantiate(obstacleManager[selectedBlock], transform.position, Quaternion.identity) as GameObject;
+            go = Instantiate(obstacleManager[selectedBlock], transform.position, Quaternion.identity);
             go.transform.parent = transform;
         }
         else
         {
             // Beyond level 10 any obstacle set is picked at random, repeats allowed.
             selectedBlock = Random.Range(0, obstacleManager.Length);
-            go = Instantiate(obstacleManager[selectedBlock], transform.position, Quaternion.identity) as GameObject;
+            go = Instantiate(obstacleManager[selectedBlock], transform.position, Quaternion.identity);
             go.transform.parent = transform;
         }
     }

@@ -49,7 +49,7 @@ public class FunRunButton : MonoBehaviour
 
 
             //Partially passed to evene out the different percenatages to get a logically flow to unlock levels
-            percentage = ((float)summedPercent / (float)maxPossibleValue) * 100;
+            percentage = (summedPercent / maxPossibleValue) * 100;
 
 
             // Truncating keeps the shown value and the unlock check whole numbers.

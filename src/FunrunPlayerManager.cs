@@ -84,9 +84,9 @@ public class FunrunPlayerManager : MonoBehaviour
 
     public void PlayerSpawn()
     {
-        leftPlayer = Instantiate(player, leftSpawnPoint.position, Quaternion.identity) as GameObject;
+        leftPlayer = Instantiate(player, leftSpawnPoint.position, Quaternion.identity);
         leftPlayer.transform.parent = transform;
-        rightPlayer = Instantiate(player, rightSpawnPoint.position, Quaternion.identity) as GameObject;
+        rightPlayer = Instantiate(player, rightSpawnPoint.position, Quaternion.identity);
         rightPlayer.transform.parent = transform;
     }
 
