@@ -35,7 +35,7 @@ public class CountPrecentage : MonoBehaviour
     private void CalculatePrecentage()
     {
         // Until the count finishes totalDiamond is 0, and the share counts as 0.
-        float a = totalDiamond > 0 ? (GameManager.Instance.diamondCount / totalDiamond) * 100 : 0;
-        percentageTxt.text = a.ToString() + " % ";
+        float percentage = totalDiamond > 0 ? (GameManager.Instance.diamondCount / totalDiamond) * 100 : 0;
+        percentageTxt.text = percentage.ToString() + " % ";
     }
 }

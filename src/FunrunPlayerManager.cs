@@ -70,7 +70,7 @@ public class FunrunPlayerManager : MonoBehaviour
         }
     }
 
-    public void ResetPayerPosition()
+    public void ResetPlayerPosition()
     {
         // Only x comes from the start position; y and z follow the parent so the runners stay with
         // it.

@@ -215,7 +215,7 @@ public class GameManager : MonoBehaviour
         isPlaying = false;
 
         playerManager.transform.position = playerStartPosition;
-        pm.ResetPayerPosition();
+        pm.ResetPlayerPosition();
 
         om.SpawnObstacle();
         cm.SpawnCoins();
@@ -256,7 +256,7 @@ public class GameManager : MonoBehaviour
             timerPanel.SetActive(true);
 
             playerManager.transform.position = playerStartPosition;
-            pm.ResetPayerPosition();
+            pm.ResetPlayerPosition();
 
             endPanel.SetActive(false);
             failPanel.SetActive(false);
@@ -276,7 +276,7 @@ public class GameManager : MonoBehaviour
             countTime = 3;
 
             playerManager.transform.position = playerStartPosition;
-            pm.ResetPayerPosition();
+            pm.ResetPlayerPosition();
 
             endPanel.SetActive(false);
             timerPanel.SetActive(false);
@@ -312,7 +312,7 @@ public class GameManager : MonoBehaviour
         countTime = 3;
 
         playerManager.transform.position = playerStartPosition;
-        pm.ResetPayerPosition();
+        pm.ResetPlayerPosition();
 
         DestroyObstacles();
         DestroyDiamonds();

@@ -92,7 +92,7 @@ public class PlayerManager : MonoBehaviour
 
     }
 
-    public void ResetPayerPosition()
+    public void ResetPlayerPosition()
     {
         // Only x is restored; y and z come from this rig, whose position GameManager resets first.
         leftPlayer.transform.position = new Vector3(leftPlayerStartPosition.x, transform.position.y, transform.position.z);

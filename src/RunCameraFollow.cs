@@ -9,11 +9,11 @@ public class RunCameraFollow : MonoBehaviour
     {
         if (LevelManager.Instance.isPlaying)
         {
-            Vector3 tar = target.position + offset;
+            Vector3 desiredPosition = target.position + offset;
             // Each frame closes smoothSpeed times deltaTime of the gap. For example, 5 at 60 fps
             // moves about 8% toward the target.
-            Vector3 pos = Vector3.Lerp(transform.position, tar, smoothSpeed * Time.deltaTime);
-            transform.position = pos;
+            Vector3 smoothedPosition = Vector3.Lerp(transform.position, desiredPosition, smoothSpeed * Time.deltaTime);
+            transform.position = smoothedPosition;
         }
     }
 }

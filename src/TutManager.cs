@@ -57,10 +57,10 @@ public class TutManager : MonoBehaviour
     }
     void Color()
     {
-        int a = Random.Range(0, 5);
-        RenderSettings.fogColor = color[a];
+        int randomNo = Random.Range(0, 5);
+        RenderSettings.fogColor = color[randomNo];
         RenderSettings.fog = true;
-        Camera.main.backgroundColor = color[a];
+        Camera.main.backgroundColor = color[randomNo];
     }
 
     private void OnTriggerEnter(Collider other)
